@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+
+namespace Ixdalin.Ams.Api.Models.States
+{
+    /// <summary>
+    /// Represents a state type query response.
+    /// </summary>
+    public class StateTypeDomainQueryResponse : PagedResponse
+    {
+        /// <summary>
+        /// Gets or sets a collection of state types.
+        /// </summary>
+        public IReadOnlyList<StateType> StateTypes { get; set; } = new List<StateType>();
+    }
+}
