@@ -7,12 +7,12 @@ namespace Ixdalin.Ams.Api.Configuration
 {
 	public static class ConfigureVersioning
 	{
-		public static IMvcBuilder AddApiVersioning(this IMvcBuilder mvcBuilder)
+		public static IServiceCollection AddVersioningForAms(this IServiceCollection services)
 		{
 			// Group names render as "v" plus the version, e.g. version 1.0 becomes group "v1".
-			mvcBuilder.Services.AddVersionedApiExplorer(options => { options.GroupNameFormat = "'v'VVV"; });
+			services.AddVersionedApiExplorer(options => { options.GroupNameFormat = "'v'VVV"; });
 
-			mvcBuilder.Services.AddApiVersioning(options =>
+			services.AddApiVersioning(options =>
 			{
 				options.ReportApiVersions = true;
 				// The version may come from the media type parameter or the query string; both
@@ -27,7 +27,7 @@ namespace Ixdalin.Ams.Api.Configuration
 				options.ApiVersionSelector = new LowestImplementedApiVersionSelector(options);
 			});
 
-			return mvcBuilder;
+			return services;
 		}
 	}
 }

@@ -15,6 +15,6 @@ namespace Ixdalin.Ams.Api.Application.Services.Devices
 		/// <summary>
 		/// Tells whether a single id is an integration device for this user.
 		/// </summary>
-		Task<bool> IsIntegrationDeviceAsync(string entityId, UserContext userContext, CancellationToken cancellationToken = default);
+		Task<bool> IsIntegrationDeviceAsync(string entityId, UserContext userContext = null, CancellationToken cancellationToken = default);
 	}
 }

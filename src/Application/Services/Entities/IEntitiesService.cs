@@ -15,6 +15,6 @@ namespace Ixdalin.Ams.Api.Application.Services.Entities
 		/// <summary>
 		/// Tells whether a single id is an integration entity for this user.
 		/// </summary>
-		Task<bool> IsIntegrationEntityAsync(string entityId, UserContext userContext, CancellationToken cancellationToken = default);
+		Task<bool> IsIntegrationEntityAsync(string entityId, UserContext userContext = null, CancellationToken cancellationToken = default);
 	}
 }

@@ -1,0 +1,11 @@
+#!/usr/bin/env bash
+# Installs RabbitMQ from Debian's packages when it is missing and starts it when it isn't running.
+set -euo pipefail
+if ! command -v rabbitmq-server >/dev/null 2>&1; then
+  apt-get update
+  DEBIAN_FRONTEND=noninteractive apt-get install -y rabbitmq-server
+fi
+if ! rabbitmqctl -q status >/dev/null 2>&1; then
+  rabbitmq-server -detached
+fi
+rabbitmqctl -q await_startup
