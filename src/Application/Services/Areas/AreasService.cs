@@ -57,9 +57,9 @@ namespace Ixdalin.Ams.Api.Application.Services.Areas
             // is not very efficient due to the fact that we need whole area only for one field value
             var query = new AreaDomainQuery { AreaId = entityId };
             var areaResponse = await _areasProvider.QueryAsync(query, userContext, cancellationToken);
-            // The provider returns a non-null response whenever the call succeeds, so this test
-            // does not depend on whether any area matched.
-            return areaResponse != null;
+            // The provider returns a response whenever the call succeeds, so only an area in its
+            // results makes the id an area.
+            return areaResponse?.Results?.Count > 0;
         }
     }
 }
