@@ -6,7 +6,9 @@ using System.Text.Json;
 using System.Threading.Tasks;
 using Ixdalin.MessageBroker.Integration.Options;
 using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Http.Connections;
 using Microsoft.AspNetCore.Mvc.Testing;
+using Microsoft.AspNetCore.SignalR.Client;
 using Xunit;
 
 namespace Ixdalin.Ams.Api.Tests
@@ -60,6 +62,22 @@ namespace Ixdalin.Ams.Api.Tests
             }
 
             return client;
+        }
+
+        /// <summary>A SignalR connection to the given hub, with an integration-client token.</summary>
+        public async Task<HubConnection> ConnectAsync(string hub)
+        {
+            var token = await TokenAsync(IntegrationClient);
+            var connection = new HubConnectionBuilder()
+                .WithUrl(new Uri(Factory.Server.BaseAddress, hub), options =>
+                {
+                    options.HttpMessageHandlerFactory = _ => Factory.Server.CreateHandler();
+                    options.AccessTokenProvider = () => Task.FromResult(token);
+                    options.Transports = HttpTransportType.LongPolling;
+                })
+                .Build();
+            await connection.StartAsync();
+            return connection;
         }
 
         public async Task DisposeAsync()
