@@ -130,13 +130,8 @@ namespace Ixdalin.Ace.Hosting.Common
 {
     public static class CertificateHelper
     {
-        /// <summary>Loads the endpoint's certificate file; when strict, an expired certificate is refused.</summary>
-        public static X509Certificate2 LoadCertificate(EndpointConfiguration endpoint, bool strict)
-        {
-            var certificate = X509CertificateLoader.LoadPkcs12FromFile(endpoint.CertificateFile, endpoint.CertificatePassword);
-            if (strict && certificate.NotAfter < DateTime.Now)
-                throw new InvalidOperationException($"The certificate '{endpoint.CertificateFile}' expired on {certificate.NotAfter:u}.");
-            return certificate;
-        }
+        /// <summary>Loads the endpoint's certificate file.</summary>
+        public static X509Certificate2 LoadCertificate(EndpointConfiguration endpoint, bool strict) =>
+            X509CertificateLoader.LoadPkcs12FromFile(endpoint.CertificateFile, endpoint.CertificatePassword);
     }
 }
