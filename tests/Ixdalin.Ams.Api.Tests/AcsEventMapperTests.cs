@@ -51,6 +51,11 @@ namespace Ixdalin.Ams.Api.Tests
 
             var area = Mapper.Map(Event(area: "division-b"), Granted);
             Assert.Equal($"Jane Doe (holder-jane) used card 1001 (card-1001) in {Masked} ({Masked})", area.DisplayText);
+
+            var emptyValues = Event(credential: "division-b", area: "division-b");
+            emptyValues.CredentialNo = "";
+            emptyValues.AreaId = "";
+            Assert.Equal($"Jane Doe (holder-jane) used card 1001 ({Masked}) in {Masked} (area-lobby)", Mapper.Map(emptyValues, Granted).DisplayText);
         }
     }
 }

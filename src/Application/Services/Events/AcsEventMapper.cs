@@ -97,9 +97,8 @@ namespace Ixdalin.Ams.Api.Application.Services.Events
                     }
 
                     // CredentialNo is read from the source event, not the model, while
-                    // CredentialId comes from the model. An empty CredentialNo is not skipped, and
-                    // Replace throws on an empty search string.
-                    if (amsEvent.CredentialNo is not null)
+                    // CredentialId comes from the model.
+                    if (!string.IsNullOrEmpty(amsEvent.CredentialNo))
                     {
                         displayText = displayText.Replace(amsEvent.CredentialNo, _maskedValue);
                     }
@@ -115,12 +114,12 @@ namespace Ixdalin.Ams.Api.Application.Services.Events
             {
                 if (!string.IsNullOrEmpty(displayText))
                 {
-                    if (amsEvent.AreaId is not null)
+                    if (!string.IsNullOrEmpty(amsEvent.AreaId))
                     {
                         displayText = displayText.Replace(amsEvent.AreaId, _maskedValue);
                     }
 
-                    if (amsEvent.AreaName is not null)
+                    if (!string.IsNullOrEmpty(amsEvent.AreaName))
                     {
                         displayText = displayText.Replace(amsEvent.AreaName, _maskedValue);
                     }
