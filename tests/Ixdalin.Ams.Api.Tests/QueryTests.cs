@@ -4,6 +4,10 @@ using System.Net.Http;
 using System.Net.Http.Json;
 using System.Text.Json;
 using System.Threading.Tasks;
+using Ixdalin.Ams.Api.Application.Services.Events;
+using Ixdalin.Ams.Api.Models.Events;
+using Ixdalin.MessageBroker.Contracts.Payloads;
+using Microsoft.Extensions.DependencyInjection;
 using Xunit;
 
 namespace Ixdalin.Ams.Api.Tests
@@ -52,6 +56,11 @@ namespace Ixdalin.Ams.Api.Tests
 
             var nonIntegrationDevice = await client.GetFromJsonAsync<JsonElement>("api/events?DeviceId=door-server-room");
             Assert.Empty(Ids(nonIntegrationDevice, "acsEvents"));
+
+            using var scope = _api.Factory.Services.CreateScope();
+            var emptyDeviceId = new AcsEventDomainQuery { DeviceId = "" };
+            var noDeviceFilter = await scope.ServiceProvider.GetRequiredService<IEventsProvider>().QueryAsync(emptyDeviceId, new UserContext());
+            Assert.Equal(5, noDeviceFilter.AcsEvents.Count);
         }
 
         [Fact]

@@ -75,7 +75,7 @@ namespace Ixdalin.Ams.Api.Application.Services.Events
                 var pagingRequest = new PagingRequest(query.Cursor, query.Limit);
 
                 var eventsIntegrationRequest = new EventsIntegrationRequest(
-                    query.DeviceId is null ? null : new List<string> { query.DeviceId },
+                    string.IsNullOrEmpty(query.DeviceId) ? null : new List<string> { query.DeviceId },
                     query.CredentialHolderId,
                     query.CredentialId,
                     query.CreatedFrom,
