@@ -153,7 +153,7 @@ namespace Ixdalin.Ams.Api
             };
             // Defaults are derived from the HTTP server settings, so httpServerConfig must be
             // bound and validated first.
-            apiOptions.SetDefaultOptions(httpServerConfig, "AmsApi", "Access Management System API");
+            apiOptions.SetDefaultOptions(httpServerConfig, ApiConstants.Scope, ApiConstants.FullDisplayName);
             services.AddSingleton(apiOptions);
 
             // Hosting

@@ -5,6 +5,7 @@ using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.DependencyInjection;
 using Ixdalin.Ace.Authorization.Client;
+using Ixdalin.Ams.Api.Authorization;
 
 
 namespace Ixdalin.Ams.Api.Configuration
@@ -31,7 +32,7 @@ namespace Ixdalin.Ams.Api.Configuration
 
                 // Callers need this claim with the exact string value "True" to pass the
                 // integration policy.
-                options.AddPolicy("CanUseIntegrationApi", policy =>
+                options.AddPolicy(IntegrationApiPolicies.CanUseIntegrationApi, policy =>
                     policy.RequireClaim("http://dalrilin.com/claims/canuseintegrationapi", bool.TrueString).AddAuthenticationSchemes(schemas));
             });
 

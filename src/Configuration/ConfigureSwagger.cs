@@ -40,7 +40,7 @@ namespace Ixdalin.Ams.Api.Configuration
                                 TokenUrl = new Uri(authority + "connect/token"),
                                 Scopes = new System.Collections.Generic.Dictionary<string, string>
                                 {
-                                    { "AmsApi", "Access Management System API" }
+                                    { ApiConstants.Scope, ApiConstants.ApiDisplayName }
                                 }
                             }
                         }
@@ -60,7 +60,7 @@ namespace Ixdalin.Ams.Api.Configuration
                                    Id = "oauth2"
                                }
                            },
-                           new[] { "AmsApi" }
+                           new[] { ApiConstants.Scope }
                        }
                    });
 

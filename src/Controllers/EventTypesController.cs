@@ -4,7 +4,9 @@ using System.Threading;
 using System.Threading.Tasks;
 using AutoMapper;
 using Ixdalin.Ace.Authorization.Client.Extensions;
+using Ixdalin.Ams.Api.Application;
 using Ixdalin.Ams.Api.Application.Services.EventTypes;
+using Ixdalin.Ams.Api.Authorization;
 using Ixdalin.Ams.Api.Models.Events;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Http;
@@ -20,7 +22,7 @@ namespace Ixdalin.Ams.Api.Controllers
 	[ApiVersion("1.0")]
     [Route("api/[controller]")]
 	[ApiController]
-    [Authorize(Policy = "CanUseIntegrationApi")]
+    [Authorize(Policy = IntegrationApiPolicies.CanUseIntegrationApi)]
 	public class EventTypesController : ControllerBase
 	{
 		private readonly ILogger<EventTypesController> _logger;
@@ -62,7 +64,7 @@ namespace Ixdalin.Ams.Api.Controllers
 			var domainCommand = _mapper.Map<EventTypeQuery, EventTypeDomainQuery>(query);
 			// The tag is set after mapping so a client cannot override it through the query
 			// string; every event type lookup here is limited to the "Integration" tag.
-			domainCommand.Tag = "Integration";
+			domainCommand.Tag = EntityTags.Integration;
 			var userContext = _httpContextAccessor.GetUserContext();
 			var response = await _eventTypeProvider.QueryAsync(domainCommand, userContext, cancellationToken);
 			var queryResponse = _mapper.Map<EventTypeDomainQueryResponse, EventTypeQueryResponse>(response);
@@ -94,7 +96,7 @@ namespace Ixdalin.Ams.Api.Controllers
 			var query = new EventTypeDomainQuery
 			{
 				EventTypeId = id,
-				Tag = "Integration"
+				Tag = EntityTags.Integration
 			};
 			var response = await _eventTypeProvider.QueryAsync(query, userContext, cancellationToken);
 			// A null response and an empty list both end in 404; a response whose EventTypes is

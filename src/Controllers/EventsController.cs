@@ -7,6 +7,7 @@ using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 using Ixdalin.Ams.Api.Application.Services.Events;
+using Ixdalin.Ams.Api.Authorization;
 using Ixdalin.Ams.Api.Models.Events;
 using AutoMapper;
 using Swashbuckle.AspNetCore.Annotations;
@@ -19,7 +20,7 @@ namespace Ixdalin.Ams.Api.Controllers
 	[ApiVersion("1.0")]
     [Route("api/[controller]")]
 	[ApiController]
-    [Authorize(Policy = "CanUseIntegrationApi")]
+    [Authorize(Policy = IntegrationApiPolicies.CanUseIntegrationApi)]
 	public class EventsController : ControllerBase
 	{
         private readonly ILogger<EventsController> _logger;

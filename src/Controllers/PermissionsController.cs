@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Ixdalin.Ams.Api.Application.Services.Policies;
+using Ixdalin.Ams.Api.Authorization;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Swashbuckle.AspNetCore.Annotations;
@@ -13,7 +14,7 @@ namespace Ixdalin.Ams.Api.Controllers
 	/// </summary>
 	[ApiVersion("1.0")]
     [Route("api/[controller]")]
-	[Authorize(Policy = "CanUseIntegrationApi")]
+	[Authorize(Policy = IntegrationApiPolicies.CanUseIntegrationApi)]
 	[ApiController]
 	public class PermissionsController : ControllerBase
 	{

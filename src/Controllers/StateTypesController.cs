@@ -4,7 +4,9 @@ using System.Threading;
 using System.Threading.Tasks;
 using AutoMapper;
 using Ixdalin.Ace.Authorization.Client.Extensions;
+using Ixdalin.Ams.Api.Application;
 using Ixdalin.Ams.Api.Application.Services.StateTypes;
+using Ixdalin.Ams.Api.Authorization;
 using Ixdalin.Ams.Api.Models.States;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Http;
@@ -20,7 +22,7 @@ namespace Ixdalin.Ams.Api.Controllers
   [ApiVersion("1.0")]
   [Route("api/[controller]")]
   [ApiController]
-  [Authorize(Policy = "CanUseIntegrationApi")]
+  [Authorize(Policy = IntegrationApiPolicies.CanUseIntegrationApi)]
   public class StateTypesController : ControllerBase
   {
     private readonly ILogger<StateTypesController> _logger;
@@ -62,7 +64,7 @@ namespace Ixdalin.Ams.Api.Controllers
       var stateTypeDomainQuery = _mapper.Map<StateTypeQuery, StateTypeDomainQuery>(query);
       // The tag is overwritten after mapping so every state type query is limited to "Integration"
       // whatever the client sent.
-      stateTypeDomainQuery.Tag = "Integration";
+      stateTypeDomainQuery.Tag = EntityTags.Integration;
       var userContext = _httpContextAccessor.GetUserContext();
       var queryResponse = await _stateTypeProvider.QueryAsync(stateTypeDomainQuery, userContext, cancellationToken);
       var stateTypeResponse = _mapper.Map<StateTypeDomainQueryResponse, StateTypeQueryResponse>(queryResponse);
@@ -87,7 +89,7 @@ namespace Ixdalin.Ams.Api.Controllers
 
       var userContext = _httpContextAccessor.GetUserContext();
       // The id is trimmed before querying, but the 404 below echoes the untrimmed id.
-      var query = new StateTypeDomainQuery { Id = id.Trim(), Tag = "Integration" };
+      var query = new StateTypeDomainQuery { Id = id.Trim(), Tag = EntityTags.Integration };
       var queryResponse = await _stateTypeProvider.QueryAsync(query, userContext, cancellationToken);
       // A null response gives 404; a response with a null StateTypes list would throw here.
       var stateType = queryResponse?.StateTypes.FirstOrDefault();

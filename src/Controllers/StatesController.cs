@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using AutoMapper;
 using Ixdalin.Ace.Authorization.Client.Extensions;
 using Ixdalin.Ams.Api.Application.Services.States;
+using Ixdalin.Ams.Api.Authorization;
 using Ixdalin.Ams.Api.Models.States;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Http;
@@ -20,7 +21,7 @@ namespace Ixdalin.Ams.Api.Controllers
   [ApiVersion("1.0")]
   [Route("api/[controller]")]
   [ApiController]
-  [Authorize(Policy = "CanUseIntegrationApi")]
+  [Authorize(Policy = IntegrationApiPolicies.CanUseIntegrationApi)]
   public class StatesController : ControllerBase
   {
     private readonly ILogger<StatesController> _logger;

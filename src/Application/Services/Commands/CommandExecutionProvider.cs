@@ -17,6 +17,7 @@ namespace Ixdalin.Ams.Api.Application.Services.Commands
 
     using Ixdalin.Ams.Api.Models;
     using Ixdalin.Ams.Api.Models.Commands;
+    using Ixdalin.Ams.Api.Models.Constants;
 
     /// <summary>
     /// Provides to command execution via message bus requests
@@ -82,11 +83,9 @@ namespace Ixdalin.Ams.Api.Application.Services.Commands
             if (context == null) throw new ArgumentNullException(nameof(context));
             if (userContext == null) throw new ArgumentNullException(nameof(userContext));
 
-            // The key is the literal text "CommandParameterKeys.CredentialId", not the value of a
-            // constant, so the receiving side must match this exact string.
             var parameters = new Dictionary<string, string>
             {
-                {"CommandParameterKeys.CredentialId", context.CredentialId}
+                {CommandParameterKeys.CredentialId, context.CredentialId}
             };
 
             return ExecuteCommandAsync(context.DeviceId, context.CommandTypeId, parameters, userContext, cancellationToken);
