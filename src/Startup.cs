@@ -57,9 +57,9 @@ namespace Ixdalin.Ams.Api
             ConfigureAmsApi(services);
 
             // An absent AllowedOrigins section yields an empty list rather than null.
-            var AllowedOrigins = Configuration.GetSection("AllowedOrigins").GetChildren().ToArray().Select(o => o.Value).ToList();
+            var allowedOrigins = Configuration.GetSection("AllowedOrigins").GetChildren().ToArray().Select(o => o.Value).ToList();
 
-            services.AddCorsPolicy(AllowedOrigins);
+            services.AddCorsPolicy(allowedOrigins);
 
             services.AddAutoMapper(typeof(AmsProfile).Assembly);
         }

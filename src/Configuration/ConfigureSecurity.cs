@@ -24,7 +24,7 @@ namespace Ixdalin.Ams.Api.Configuration
             {
                 // The existing default schemes are captured before the default policy is replaced,
                 // so the integration policy keeps the original schemes.
-                var schemas = options.DefaultPolicy.AuthenticationSchemes.ToArray();
+                var schemes = options.DefaultPolicy.AuthenticationSchemes.ToArray();
 
                 var defaultAuthBuilder = new AuthorizationPolicyBuilder("Bearer");
                 defaultAuthBuilder.RequireAuthenticatedUser();
@@ -33,7 +33,7 @@ namespace Ixdalin.Ams.Api.Configuration
                 // Callers need this claim with the exact string value "True" to pass the
                 // integration policy.
                 options.AddPolicy(IntegrationApiPolicies.CanUseIntegrationApi, policy =>
-                    policy.RequireClaim("http://dalrilin.com/claims/canuseintegrationapi", bool.TrueString).AddAuthenticationSchemes(schemas));
+                    policy.RequireClaim("http://dalrilin.com/claims/canuseintegrationapi", bool.TrueString).AddAuthenticationSchemes(schemes));
             });
 
             services.AddTransient<IClaimsTransformation, ClaimsTransformation>();

@@ -26,7 +26,7 @@ namespace Ixdalin.Ams.Api.Controllers
   {
     private readonly ILogger<StatesController> _logger;
     private readonly IStatesProvider _statesProvider;
-    private readonly IHttpContextAccessor _httpContext;
+    private readonly IHttpContextAccessor _httpContextAccessor;
     private readonly IMapper _mapper;
 
     /// <summary>
@@ -34,15 +34,15 @@ namespace Ixdalin.Ams.Api.Controllers
     /// </summary>
     /// <param name="logger">The logger object</param>
     /// <param name="statesProvider">The states provider</param>
-    /// <param name="httpContext">Http context</param>
+    /// <param name="httpContextAccessor">Http context</param>
     /// <param name="mapper">Mapper object</param>
     public StatesController(ILogger<StatesController> logger,
-        IStatesProvider statesProvider, IHttpContextAccessor httpContext,
+        IStatesProvider statesProvider, IHttpContextAccessor httpContextAccessor,
         IMapper mapper)
     {
       _logger = logger ?? throw new ArgumentNullException(nameof(logger));
       _statesProvider = statesProvider ?? throw new ArgumentNullException(nameof(statesProvider));
-      _httpContext = httpContext ?? throw new ArgumentNullException(nameof(httpContext));
+      _httpContextAccessor = httpContextAccessor ?? throw new ArgumentNullException(nameof(httpContextAccessor));
       _mapper = mapper ?? throw new ArgumentNullException(nameof(mapper));
     }
 
@@ -65,7 +65,7 @@ namespace Ixdalin.Ams.Api.Controllers
       // Forced after mapping so the client cannot widen the query beyond integration states.
       stateDomainQuery.IntegrationOnly = true;
 
-      var userContext = _httpContext.GetUserContext();
+      var userContext = _httpContextAccessor.GetUserContext();
       var queryResponse =
           await _statesProvider.QueryAsync(stateDomainQuery, userContext, cancellationToken);
       var stateResponse =
@@ -93,7 +93,7 @@ namespace Ixdalin.Ams.Api.Controllers
       // checked for emptiness before trimming, so an all-blank id passes the guard.
       var stateDomainQuery = new StateDomainQuery { EntityIds = new[] { sourceId.Trim() }, IntegrationOnly = true };
 
-      var userContext = _httpContext.GetUserContext();
+      var userContext = _httpContextAccessor.GetUserContext();
       var queryResponse = await _statesProvider.QueryAsync(stateDomainQuery, userContext, cancellationToken);
 
       // Only a non-null, empty States list gives 404; a null response or null States gives 200

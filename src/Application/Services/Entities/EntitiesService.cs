@@ -42,8 +42,8 @@ namespace Ixdalin.Ams.Api.Application.Services.Entities
             {
                 // Ids that are neither areas nor integration devices are dropped without an error.
                 // Duplicates are kept, and so is the input order.
-                var isAreaId = await this.IsIntegrationEntityAsync(entity, userContext, cancellationToken);
-                if (isAreaId)
+                var isIntegrationEntity = await this.IsIntegrationEntityAsync(entity, userContext, cancellationToken);
+                if (isIntegrationEntity)
                 {
                     integrationEntities.Add(entity);
                 }
