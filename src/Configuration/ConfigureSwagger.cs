@@ -27,7 +27,7 @@ namespace Ixdalin.Ams.Api.Configuration
                     string currentAssemblyPath = AppDomain.CurrentDomain.BaseDirectory;
                     // The XML documentation file must sit beside the app, or Swagger generation
                     // fails when it reads the file.
-                    options.IncludeXmlComments(Path.Combine(new[] { Path.Combine(currentAssemblyPath, "Ixdalin.Ams.Api.xml") }));
+                    options.IncludeXmlComments(Path.Combine(currentAssemblyPath, "Ixdalin.Ams.Api.xml"));
 
                     options.AddSecurityDefinition("oauth2", new OpenApiSecurityScheme
                     {

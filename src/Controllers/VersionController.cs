@@ -46,10 +46,8 @@ namespace Ixdalin.Ams.Api.Controllers
 			_logger.LogInformation("VersionController: GET api/version");
 
 			var response = await _versionService.GetAsync();
-			// The cast gives both branches of the conditional a common type; a null from the
-			// version service becomes a 404 with no body.
-			var result = response != null ? (IActionResult)Ok(response) : NotFound();
-			return result;
+			// A null from the version service becomes a 404 with no body.
+			return response != null ? Ok(response) : NotFound();
 		}
 	}
 }
